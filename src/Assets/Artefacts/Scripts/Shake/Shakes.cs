@@ -25,7 +25,7 @@ public class SimpleShake : Shake
 
 	private bool decreasingPower;
 
-	public SimpleShake (float power, float duration, bool decreasingPower)
+	public SimpleShake (float power, float duration, bool decreasingPower = true)
 	{
 		this.power = power;
 		this.duration = duration;
