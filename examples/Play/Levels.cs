@@ -57,7 +57,7 @@ public static class Levels
         GameObject top = Make("TableTop", 0, 0.25f, null, "LegsBlocker", 14, 0.5f);
         top.AddComponent<ShakeControl>();
         top.AddComponent<ShakeOnTouch>().layersNamesToReact = new[] { "Legs" };
-        Make("TableBottom", 0, -2.55f, null, "LegsBlocker", 14, 0.5f).AddComponent<PlaySomethingOnLegTouch>().clipName = "kickTable";
+        Make("TableBottom", 0, -2.45f, null, "LegsBlocker", 14, 0.5f).AddComponent<PlaySomethingOnLegTouch>().clipName = "kickTable";
         Make("Floor", 0, -2.25f, null, "Floor", 14, 1.5f).AddComponent<SpriteRenderer>();
 
         Make("AnimationClips", 0, 0).AddComponent<AnimationClips>();
@@ -80,7 +80,7 @@ public static class Levels
         SecondLegController second = character.AddComponent<SecondLegController>();
         second.brokenFeetPrefab = Prefab("BrokenFeet", typeof(SpriteRenderer));
         GameObject particles = Prefab("BloodParticles", typeof(SpriteRenderer), typeof(BloodParticlesOrdering));
-        second.damageEffects = new[] { Effect(10, 1, particles), Effect(20, 1.2f, particles), Effect(30, 0.5f, particles) };
+        second.damageEffects = new[] { Effect(10, 0.9f, particles), Effect(20, 0.7f, particles), Effect(30, 0.5f, particles) };
 
         PlayerBehaviour behaviour = player.AddComponent<PlayerBehaviour>();
         behaviour.side = side;
