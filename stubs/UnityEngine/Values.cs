@@ -120,9 +120,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-
-        public static int seed { set { generator = new System.Random(value); } }
+        static readonly System.Random generator = new System.Random();
 
         public static int Range(int min, int max) { return max > min ? generator.Next(min, max) : min; }
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
