@@ -58,7 +58,7 @@ public static class Levels
         top.AddComponent<ShakeControl>();
         top.AddComponent<ShakeOnTouch>().layersNamesToReact = new[] { "Legs" };
         Make("TableBottom", 0, -2.45f, null, "LegsBlocker", 14, 0.5f).AddComponent<PlaySomethingOnLegTouch>().clipName = "kickTable";
-        Make("Floor", 0, -2.25f, null, "Floor", 14, 1.5f).AddComponent<SpriteRenderer>();
+        Make("Floor", 0, -1.75f, null, "Floor", 14, 2.5f).AddComponent<SpriteRenderer>();
 
         Make("AnimationClips", 0, 0).AddComponent<AnimationClips>();
     }
