@@ -16,12 +16,13 @@ public class AnimationClips : MonoBehaviour
             player.mainLegController.transform.FindChild("feet").localPosition = new Vector3(0, height * FEET_LIFT, 0);
         }
         PlayerBehaviour attacker = TurnManager.Get().attacker;
-        if (shotFlying && !FootShotGenerator.Get().shooting && attacker.state == PlayerBehaviour.PlayerState.ATTACKING)
+        bool shooting = FootShotGenerator.Get().shooting;
+        if (shotFlying && !shooting && attacker.state == PlayerBehaviour.PlayerState.ATTACKING)
         {
             foreach (ThisIsHuman human in FindObjectsOfType<ThisIsHuman>())
                 if (human.side == attacker.side)
                     human.SendMessage("ForceTurnSwap");
         }
-        shotFlying = FootShotGenerator.Get().shooting;
+        shotFlying = shooting;
     }
 }

@@ -34,9 +34,8 @@ public static class Levels
         Make("TurnManager", 0, 0).AddComponent<TurnManager>();
         Make("Players", 0, 0).AddComponent<Players>().checkmatePrefab = Prefab("Checkmate", typeof(SpriteRenderer));
         FootShotGenerator shots = Make("FootShotGenerator", 0, 0).AddComponent<FootShotGenerator>();
-        shots.footShotPrefabLeft = Prefab("FootShotLeft", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(FootShot));
-        shots.footShotPrefabRight = Prefab("FootShotRight", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(FootShot));
-        shots.footShotPrefabLeft.GetComponent<BoxCollider2D>().size = shots.footShotPrefabRight.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        shots.footShotPrefabLeft = FootShotPrefab("FootShotLeft");
+        shots.footShotPrefabRight = FootShotPrefab("FootShotRight");
         BloodPuddleGenerator blood = Make("BloodPuddleGenerator", 0, 0).AddComponent<BloodPuddleGenerator>();
         blood.puddlePrefab = Prefab("Puddle", typeof(SpriteRenderer), typeof(BloodPuddle));
         blood.leaveBloodOn = 1 << LayerMask.NameToLayer("Floor");
@@ -103,6 +102,13 @@ public static class Levels
         healthDepended.side = side;
         healthDepended.hpFrom = 1;
         healthDepended.hpTo = 2;
+    }
+
+    static GameObject FootShotPrefab(string name)
+    {
+        GameObject prefab = Prefab(name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(FootShot));
+        prefab.GetComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        return prefab;
     }
 
     static SecondLegController.DamageEffect Effect(int bloodCount, float animatorSpeed, GameObject particles)
