@@ -14,7 +14,7 @@ public class testScript : MonoBehaviour
     void Return()
     {
         CameraContainerBehaviour.Get().CenterAt(new Vector3(0, 0, 0), 0.8f);
-        CameraContainerBehaviour.Get().ScaleTo(3.78f, 0.8f);
+        CameraContainerBehaviour.Get().ScaleTo(CameraContainerBehaviour.DEFAULT_SCALE, 0.8f);
     }
 	// Update is called once per frame
 	void Update ()
