@@ -114,12 +114,12 @@ public class AudioManager : BehaviourSingleton<AudioManager>
 			transform.audio.pitch = 0.7f + Random.Range (0f, 0.6f);
 		transform.audio.Play ();
 		
-		Sound getSouned = new Sound () { 
+		Sound sound = new Sound () { 
 				source = transform.audio, 
 				destroyTime = Time.realtimeSinceStartup + 
 					clip.length * transform.audio.pitch + 1f
 		};
-		sounds.Add (getSouned);
-		return getSouned;
+		sounds.Add (sound);
+		return sound;
 	}
 }
