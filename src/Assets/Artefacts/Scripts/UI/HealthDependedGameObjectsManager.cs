@@ -35,14 +35,13 @@ public class HealthDependedGameObjectsManager : BehaviourSingleton<HealthDepende
 			notStarted.Remove (script);
 		}
 		toChange.Clear ();
-		PlayerBehaviour pBehaviour2;
 		foreach (HealthDependedGameObject script in waitingToDestroy) {
 			if (script.side == PlayerBehaviour.PlayerSide.LEFT)
-				pBehaviour2 = TurnManager.Get ().playerLeft;
+				pBehaviour = TurnManager.Get ().playerLeft;
 			else
-				pBehaviour2 = TurnManager.Get ().playerRight;
-			if (pBehaviour2.characterController.hp < script.hpFrom 
-			    || pBehaviour2.characterController.hp > script.hpTo) {
+				pBehaviour = TurnManager.Get ().playerRight;
+			if (pBehaviour.characterController.hp < script.hpFrom 
+			    || pBehaviour.characterController.hp > script.hpTo) {
 				this.ChangeState (false, script);
 				toChange.Add (script);
 			}
