@@ -19,7 +19,7 @@ public class FootShotGenerator : BehaviourSingleton<FootShotGenerator>
         var theFootTransform = theFoot.transform;
         theFootTransform.gameObject.layer = LayerMask.NameToLayer("Legs");
 
-        theFootTransform.transform.localScale = mainFoot.localScale;
+        theFootTransform.localScale = mainFoot.localScale;
         theFootTransform.parent = transform;
 
         theFootTransform.GetComponent<FootShot>().firstStretchParent = mainFoot;

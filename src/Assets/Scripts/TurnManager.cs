@@ -96,7 +96,7 @@ public class TurnManager : BehaviourSingleton<TurnManager>
 
         Vector3 focusPoint = calfTransform.renderer.bounds.center;
 
-        CameraContainerBehaviour.Get().CenterAt(new Vector3(focusPoint.x, focusPoint.y, focusPoint.z)*0.7f, slowmoZoomDuration);
+        CameraContainerBehaviour.Get().CenterAt(focusPoint*0.7f, slowmoZoomDuration);
         zoomFrom = Camera.main.orthographicSize;
         CameraContainerBehaviour.Get().ScaleTo(zoomTo, slowmoZoomDuration);
 

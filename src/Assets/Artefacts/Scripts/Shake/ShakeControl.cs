@@ -32,7 +32,7 @@ public class ShakeControl : MonoBehaviour
 			}
 		}
 
-		this.transform.localPosition = (Vector3)(firstPosition + positionOffsetSum);
+		this.transform.localPosition = firstPosition + positionOffsetSum;
 		this.transform.localRotation = Quaternion.Euler (0, 0, angleOffsetSum);
 	}
 
