@@ -83,23 +83,23 @@ public class SecondLegController : MonoBehaviour
             }
             if (de.flyingPieceSprite != null)
             {
-                Transform temp = (new GameObject("flyingPiece")).transform;
-                temp.position = position;
-                temp.rotation = calfRenderer.transform.rotation;
-                SpriteRenderer tempSr = temp.gameObject.AddComponent<SpriteRenderer>();
-                tempSr.sprite = de.flyingPieceSprite;
-                tempSr.sortingOrder = 10;
-                Rigidbody2D tempRb = temp.gameObject.AddComponent<Rigidbody2D>();
-                tempRb.AddForce(normal*1000);
-                temp.gameObject.AddComponent<DestroyIfNotVisible>();
+                Transform flyingPiece = (new GameObject("flyingPiece")).transform;
+                flyingPiece.position = position;
+                flyingPiece.rotation = calfRenderer.transform.rotation;
+                SpriteRenderer flyingPieceRenderer = flyingPiece.gameObject.AddComponent<SpriteRenderer>();
+                flyingPieceRenderer.sprite = de.flyingPieceSprite;
+                flyingPieceRenderer.sortingOrder = 10;
+                Rigidbody2D flyingPieceBody = flyingPiece.gameObject.AddComponent<Rigidbody2D>();
+                flyingPieceBody.AddForce(normal*1000);
+                flyingPiece.gameObject.AddComponent<DestroyIfNotVisible>();
             }
             if (de.particlesPrefab != null)
             {
-                Transform temp = (Instantiate(de.particlesPrefab, calfRenderer.transform.position, new Quaternion()) as GameObject).transform;
-                temp.parent = calfRenderer.transform;
+                Transform particles = (Instantiate(de.particlesPrefab, calfRenderer.transform.position, new Quaternion()) as GameObject).transform;
+                particles.parent = calfRenderer.transform;
                 if (parentPlayer.side == PlayerBehaviour.PlayerSide.RIGHT)
                 {
-                    temp.Rotate(Vector3.up, 180);
+                    particles.Rotate(Vector3.up, 180);
                 }
             }
             

@@ -71,10 +71,10 @@ public class TurnManager : BehaviourSingleton<TurnManager>
 
     public void SwapStates()
     {
-        PlayerBehaviour temp = defender;
+        PlayerBehaviour newAttacker = defender;
 
         attacker.state = PlayerBehaviour.PlayerState.DEFENDING;
-        temp.state = PlayerBehaviour.PlayerState.ATTACKING;
+        newAttacker.state = PlayerBehaviour.PlayerState.ATTACKING;
 
         HumansAnimatorsController.Get().Action(attacker.side, HumansAnimatorsController.HumanActionType.AIM);
         HumansAnimatorsController.Get().Action(defender.side, HumansAnimatorsController.HumanActionType.DEFENCE);
